@@ -37,6 +37,9 @@ namespace NextageExample
             Print("TaskNames", controller.get_TaskNames(""));
             Print("Task Execute", task.Execute("Start", "Pick"));
 
+            Print("@VERSION", controller.AddVariable("@VERSION", "").Value);
+            Print("@MAKER_NAME", controller.AddVariable("@MAKER_NAME", "").Value);
+
             controller.Disconnect();
         }
 

@@ -79,5 +79,15 @@ namespace NextageCaoProv.Tests
             Assert.Equal(new object[] { 90, pose }, (object[])both.Value);
             Assert.Throws<InvalidOperationException>(() => both.Value = new object[] { 90 });
         }
+
+        [Fact]
+        public void SystemVariablesAnswerTheProviderAndAreReadOnly()
+        {
+            Version version = typeof(CaoManagedProvController).Assembly.GetName().Version;
+            CaoManagedProvVariableBase versionVariable = _controller.AddVariable("@VERSION", "");
+            Assert.Equal(version.Major + "." + version.Minor + "." + version.Build, versionVariable.Value);
+            Assert.Equal("LanroNor", _controller.AddVariable("@MAKER_NAME", "").Value);
+            Assert.Throws<NotImplementedException>(() => versionVariable.Value = "2.0.0");
+        }
     }
 }

@@ -218,6 +218,10 @@ namespace CaoProv.LanroNor.Nextage
 
         protected override CaoManagedProvVariableBase CreateVariable(string name, string option)
         {
+            if (systemVariableMap.ContainsKey(new SystemVariableInfo(ParentObjectType.Controller, name)))
+            {
+                return new CaoManagedProvVariable();
+            }
             return new CaoManagedProvVariable(_controller.GetVariable(name, option));
         }
         #endregion

@@ -29,7 +29,7 @@ namespace CaoProv.LanroNor.Nextage
         {
             get
             {
-                object[] attributes = Assembly.GetEntryAssembly().GetCustomAttributes(typeof(AssemblyCompanyAttribute),false);
+                object[] attributes = Assembly.GetExecutingAssembly().GetCustomAttributes(typeof(AssemblyCompanyAttribute),false);
                 AssemblyCompanyAttribute ac = null;
                 if (attributes.Length != 0)
                 {
@@ -38,6 +38,10 @@ namespace CaoProv.LanroNor.Nextage
 
                 return ac.Company;
             }
+        }
+
+        public CaoManagedProvVariable()
+        {
         }
 
         public CaoManagedProvVariable(NxApi.NxObject varObj)
@@ -86,6 +90,10 @@ namespace CaoProv.LanroNor.Nextage
         {
             get
             {
+                if (_varObj == null)
+                {
+                    return GetSystemVariableValue();
+                }
                 if (_isMulti)
                 {
                     return _varObj.Execute("GetValues", new object[0]);
@@ -97,6 +105,11 @@ namespace CaoProv.LanroNor.Nextage
             }
             set
             {
+                if (_varObj == null)
+                {
+                    PutSystemVariableValue(value);
+                    return;
+                }
                 List<object> result = new List<object>();
                 if (_isMulti)
                 {
