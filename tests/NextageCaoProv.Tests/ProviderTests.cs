@@ -1,5 +1,4 @@
 using System;
-using System.Linq;
 using System.Runtime.Remoting.Channels;
 using CaoProv.LanroNor.Nextage;
 using ORiN2.ManagedCaoProvBase;
