@@ -14,9 +14,11 @@ namespace NextageCaoProv.Tests
     {
         private readonly string _id = Guid.NewGuid().ToString("N");
         private readonly CaoManagedProvController _controller = new CaoManagedProvController();
+        private readonly ControllerFixture _fixture;
 
         public ProviderTests(ControllerFixture fixture)
         {
+            _fixture = fixture;
             _controller.Connect("Nextage", "Server=127.0.0.1:" + fixture.Port + ",Id=" + _id);
         }
 
@@ -34,8 +36,12 @@ namespace NextageCaoProv.Tests
         [Fact]
         public void DisconnectUnregistersTheChannel()
         {
-            Assert.Contains(ChannelServices.RegisteredChannels, c => c.ChannelName == "IIOPChannel");
+            CaoManagedProvController other = new CaoManagedProvController();
+            other.Connect("Nextage", "Server=127.0.0.1:" + _fixture.Port + ",Id=other");
             _controller.Disconnect();
+            Assert.Equal(new object[] { "other", "GetStatus", 1 }, (object[])other.Execute("GetStatus", 1));
+            Assert.Contains(ChannelServices.RegisteredChannels, c => c.ChannelName == "IIOPChannel");
+            other.Disconnect();
             Assert.DoesNotContain(ChannelServices.RegisteredChannels, c => c.ChannelName == "IIOPChannel");
         }
 

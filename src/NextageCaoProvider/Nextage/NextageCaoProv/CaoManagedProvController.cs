@@ -15,7 +15,9 @@ namespace CaoProv.LanroNor.Nextage
         private NxApi.RootNxController _root;
         private NxApi.NxController _controller;
         private NxApi.NxObject _task;
-        private Ch.Elca.Iiop.IiopClientChannel channel;
+        private static Ch.Elca.Iiop.IiopClientChannel channel;
+        private static int channelUsers = 0;
+        private bool _usesChannel = false;
 
         #region Variable Infomation
         public static Dictionary<SystemVariableInfo, SystemVariableInfo> systemVariableMap = null;
@@ -107,10 +109,18 @@ namespace CaoProv.LanroNor.Nextage
                     }
                 }
             }
-            if (!ChannelServices.RegisteredChannels.Any(c => c.ChannelName == "IIOPChannel"))
+            lock (initializeSyncRoot)
             {
-                channel = new Ch.Elca.Iiop.IiopClientChannel();
-                ChannelServices.RegisterChannel(channel, false);
+                if (!ChannelServices.RegisteredChannels.Any(c => c.ChannelName == "IIOPChannel"))
+                {
+                    channel = new Ch.Elca.Iiop.IiopClientChannel();
+                    ChannelServices.RegisterChannel(channel, false);
+                }
+                if (channel != null && !_usesChannel)
+                {
+                    _usesChannel = true;
+                    channelUsers++;
+                }
             }
             _root = (NxApi.RootNxController)RemotingServices.Connect(typeof(NxApi.RootNxController), "iiop://" + ip + ":" + port + "/RootControllerApi");
             _controller = _root.GetNxController("", serverID);
@@ -118,10 +128,17 @@ namespace CaoProv.LanroNor.Nextage
 
         protected override void FinalDisconnect()
         {
-            if (this.channel != null)
+            lock (initializeSyncRoot)
             {
-                ChannelServices.UnregisterChannel(this.channel);
-                this.channel = null;
+                if (_usesChannel)
+                {
+                    _usesChannel = false;
+                    if (--channelUsers == 0)
+                    {
+                        ChannelServices.UnregisterChannel(channel);
+                        channel = null;
+                    }
+                }
             }
         }
 
