@@ -211,8 +211,7 @@ namespace CaoProv.LanroNor.Nextage
         {
             if(name == "Vision")
             {
-                NxApi.NxObject cameraObj = _controller.GetNxObject("Vision", string.Empty);
-                return new CaoManagedProvExtension(name, cameraObj);
+                return new CaoManagedProvExtension(name, _controller.GetNxObject("Vision", string.Empty));
             }
             throw new NotImplementedException("The method or operation is not implemented.");
         }

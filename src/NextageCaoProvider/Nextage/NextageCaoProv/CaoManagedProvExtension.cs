@@ -38,8 +38,7 @@ namespace CaoProv.LanroNor.Nextage
         {
             if(_name == "Vision")
             {
-                var returnObj = _extensionObj.Execute(bstrCommand, vntParam);
-                return returnObj;
+                return _extensionObj.Execute(bstrCommand, vntParam);
             }
             throw new NotImplementedException("The method or operation is not implemented.");
         }

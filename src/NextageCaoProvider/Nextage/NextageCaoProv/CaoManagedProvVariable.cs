@@ -241,7 +241,6 @@ namespace CaoProv.LanroNor.Nextage
 
             bool isNotImplemented = false;
             object value = null;
-            string variable = uvi.Name.ToUpper();
             switch (uvi.ParentObject)
             {
                 case ParentObjectType.Controller:
@@ -274,7 +273,6 @@ namespace CaoProv.LanroNor.Nextage
             SystemVariableInfo svi = this.GetSystemVariableInfo();
 
             bool isNotImplemented = false;
-            string variable = svi.Name.ToUpper();
             switch (svi.ParentObject)
             {
                 case ParentObjectType.Controller:
@@ -305,7 +303,6 @@ namespace CaoProv.LanroNor.Nextage
             UserVariableInfo uvi = this.GetUserVariableInfo();
 
             bool isNotImplemented = false;
-            string variable = uvi.Name.ToUpper();
             switch (uvi.ParentObject)
             {
                 case ParentObjectType.Controller:
