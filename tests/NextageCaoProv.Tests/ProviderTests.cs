@@ -7,7 +7,7 @@ using Xunit;
 namespace NextageCaoProv.Tests
 {
     /// <summary>
-    /// The provider's jobs as the CAO engine calls them, against the stand-in controller.
+    /// The provider's features as the CAO engine calls them, against the stand-in controller.
     /// Each test connects to a controller of its own id.
     /// </summary>
     public class ProviderTests : IClassFixture<ControllerFixture>, IDisposable
